@@ -154,6 +154,9 @@ public class BabyAge : MonoBehaviour{
 					days = days + DateTime.DaysInMonth (savedYear, i);
 				}
 			}
+			if (savedMonth == DateTime.Now.Month) {
+				days = 1 - savedDay;
+			}
 			days = days + DateTime.Now.Day;
 		} else {
 			// Sums the rest of the birth year, every full year in between, and the finished months

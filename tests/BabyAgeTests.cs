@@ -71,6 +71,14 @@ public class BabyAgeTests {
 	}
 
 	[Fact]
+	public void SaveCountsDaysOfABirthEarlierThisMonth (){
+		var baby = LoadEmptyScene ();
+		var born = new DateTime (DateTime.Today.Year, DateTime.Today.Month, Math.Min (2, DateTime.Today.Day));
+		Save (baby, born);
+		Assert.Equal (((DateTime.Today - born).Days + 1) + " days", baby.daysText.text);
+	}
+
+	[Fact]
 	public void GenderSwitchesToGirlAndBack (){
 		var baby = LoadEmptyScene ();
 		baby.SetGender ();
