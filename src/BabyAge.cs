@@ -68,13 +68,15 @@ public class BabyAge : MonoBehaviour{
 
 	public void SetBornDate(){
 		if (dayInputField.text != string.Empty && monthInputField.text != string.Empty && yearInputField.text != string.Empty && gender != string.Empty && babyNameInputField.text != string.Empty) {
-			// Clears every stored preference, so only the five keys written below remain.
-			PlayerPrefs.DeleteAll ();
 			// Convert.ToInt32 throws a FormatException on non-numeric text. The guard above only
 			// rejects empty fields.
 			day =  System.Convert.ToInt32 (dayInputField.text);
 			month = System.Convert.ToInt32 (monthInputField.text);
 			year = System.Convert.ToInt32(yearInputField.text);
+			// Throws on a date that does not exist, before anything stored is touched.
+			new DateTime (year, month, day);
+			// Clears every stored preference, so only the five keys written below remain.
+			PlayerPrefs.DeleteAll ();
 			babyName = babyNameInputField.text;
 
 			PlayerPrefs.SetInt (savedDayKey, day);
@@ -114,7 +116,7 @@ public class BabyAge : MonoBehaviour{
 		daysOtherYear = 0;
 
 		// DateTime.DaysInMonth throws if the saved month is outside 1-12 or the year is outside
-		// 1-9999. Nothing earlier checks the entered values.
+		// 1-9999. SetBornDate stores only dates that exist.
 		int daysInMonth = DateTime.DaysInMonth (savedYear, savedMonth);
 		// Days left in the birth month, counting the birth day, plus today's day. For example,
 		// born on the 20th of a 30-day month and today is the 5th: 5 + (30 - 20) = 15.

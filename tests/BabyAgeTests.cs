@@ -103,5 +103,13 @@ public class BabyAgeTests {
 		baby.SetBornDate ();
 		Assert.True (baby.panelOverlay.activeSelf);
 		Assert.Equal (age, baby.ageText.text);
+
+		// A bad edit stores nothing: the saved baby still shows at the next launch.
+		baby.dayInputField.text = "x";
+		Assert.Throws<FormatException> (baby.SetBornDate);
+		baby.dayInputField.text = "20";
+		baby.monthInputField.text = "13";
+		Assert.Throws<ArgumentOutOfRangeException> (baby.SetBornDate);
+		Assert.Equal (age, Program.LoadScene ().ageText.text);
 	}
 }
