@@ -138,7 +138,7 @@ public class BabyAge : MonoBehaviour{
 				// yet complete.
 				year = DateTime.Now.Year - 1 - savedYear;
 				month = 11;
-				day = DateTime.DaysInMonth (savedYear, savedMonth) - (savedDay - DateTime.Now.Day) + 1;
+				day = daysInMonth - (savedDay - DateTime.Now.Day) + 1;
 			}
 		} else {
 			year = DateTime.Now.Year - 1 - savedYear;
