@@ -118,7 +118,7 @@ public class BabyAge : MonoBehaviour{
 		// DateTime.DaysInMonth throws if the saved month is outside 1-12 or the year is outside
 		// 1-9999. SetBornDate stores only dates that exist.
 		int daysInMonth = DateTime.DaysInMonth (savedYear, savedMonth);
-		// Days left in the birth month, counting the birth day, plus today's day. For example,
+		// Days left in the birth month after the birth day, plus today's day. For example,
 		// born on the 20th of a 30-day month and today is the 5th: 5 + (30 - 20) = 15.
 		int daysLeft = DateTime.Now.Day + (daysInMonth - savedDay);
 
